@@ -20,7 +20,7 @@ namespace D3.Mission01
         private void Awake()
         {
             configStartHighlights = Config.Bind("General", "Activate Mission", false); //The slider, 2nd field (orange) is the text what you see in the menu, it informs the player
-            Harmony.CreateAndPatchAll(typeof(Hooks));
+            new Harmony(GUID).CreateClassProcessor(typeof(Hooks)).Patch();
         }
 
         class Hooks
