@@ -52,6 +52,7 @@ namespace D3.Mission01
 
                 GetTime = Time.time; //It will return the elapsed time since when we can start to play the mission, based on this we know Ross ID, could be 0 or 1, for example
 
+                if (GameObject.Find("character_ross_ply") == null) return; //No Ross here, a menu for example
                 GameObject.Find("character_ross_ply").GetComponent<MiCharacter>().uiData.m_iSlotIndexMouse.value = 1; //Ross is the ID 1 ..
                 GameObject.Find("character_ross_ply").GetComponent<MiCharacter>().uiData.m_iSlotIndexController.value = 1;
 
@@ -95,6 +96,7 @@ namespace D3.Mission01
             public static void MiMainDirectionalLight_MiStart()
             {
               
+                if (GameObject.Find("SceneSettings_Harbor") == null) return; //Not the Harbor level: nothing to change
                 MiMainDirectionalLight set_ShadowIntensity = GameObject.Find("MiMainDirectionalLight").GetComponent<MiMainDirectionalLight>();
                 SceneSettings  set_NightMode = GameObject.Find("SceneSettings_Harbor").GetComponent<SceneSettings>();
 

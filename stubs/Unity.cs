@@ -43,6 +43,8 @@ namespace UnityEngine
 
         public static GameObject Find(string name) => scene.GetValueOrDefault(name);
 
+        public static void Destroy(GameObject gameObject) => scene.Remove(scene.First(named => named.Value == gameObject).Key);
+
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public T AddComponent<T>() where T : Component, new()

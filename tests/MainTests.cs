@@ -73,6 +73,12 @@ public class MainTests
         Frame(0.2f);
         Assert.Equal(1, light.m_fIntensityShadow);
         Assert.False(scene.m_bNight);
+
+        GameObject.Destroy(GameObject.Find("SceneSettings_Harbor")); // a menu, without Harbor or Ross: left alone
+        GameObject.Destroy(GameObject.Find("character_ross_ply"));
+        Start(false);
+        Frame(3);
+        Assert.Equal((0.1f, 1), (light.shadowIntensityInForce, light.m_fIntensityShadow));
     }
 
     [Fact]
