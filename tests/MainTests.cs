@@ -104,10 +104,12 @@ public class MainTests
     {
         Start(false);
         Frame(2.1f);
+        Texture texture = Get<SkinnedMeshRenderer>("eny_gnc_target").material.mainTexture;
         Frame(4.1f);
         Assert.Equal(1, HighlightsStarted);
         Frame(4.2f);
         Assert.Equal(2, HighlightsStarted);
+        Assert.Same(texture, Get<SkinnedMeshRenderer>("eny_gnc_target").material.mainTexture); // loaded again in place, no new one
     }
 
     [Fact]
