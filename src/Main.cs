@@ -29,7 +29,7 @@ namespace D3.Mission01
             private static bool needToEnableHighlights; //When this variable is true, then a code will enable the highlight
             private static bool OnOff; //A boolean to Disable/Enable the key combination .. as performed in the MiGameInput_MiUpdate
             private static bool varloaded; //Is the 'mission' code loaded? Yes or No ..
-            private static readonly Texture2D textureRay = new Texture2D(2, 2), textureSoldier = new Texture2D(2, 2), textureRoss = new Texture2D(2, 2); //Made once, then loaded again on each pass
+            private static readonly Texture2D diffTextureRay = new Texture2D(2, 2), diffTextureSoldier = new Texture2D(2, 2), diffTextureRoss = new Texture2D(2, 2); //Made once, then loaded again on each pass
 
             /// <summary>
             /// Main Task.
@@ -148,19 +148,16 @@ namespace D3.Mission01
                     //texture for the target
                     string pathDirRay = @"Desperados III_Data/Resources/Textures//ray.png";
                     byte[] imagePixels = System.IO.File.ReadAllBytes(pathDirRay); //We can't directly use PNG as texture. Without these lines of codes was impossible to get the image in the game
-                    Texture2D diffTextureRay = textureRay;
                     diffTextureRay.LoadImage(imagePixels);
 
                     //texture with the soldier for other random objects
                     string pathDirSoldier = @"Desperados III_Data/Resources/Textures//soldier.png";
                     byte[] imagePixels2 = System.IO.File.ReadAllBytes(pathDirSoldier);
-                    Texture2D diffTextureSoldier = textureSoldier;
                     diffTextureSoldier.LoadImage(imagePixels2);
 
                     //texture for Ross
                     string pathDirRoss = @"Desperados III_Data/Resources/Textures//ross.png";
                     byte[] imagePixels3 = System.IO.File.ReadAllBytes(pathDirRoss);
-                    Texture2D diffTextureRoss = textureRoss;
                     diffTextureRoss.LoadImage(imagePixels3);
 
 
