@@ -25,10 +25,10 @@ namespace D3.Mission01
 
         class Hooks
         {
-            private static float GetTime; //A variable that seems to be used for waiting a specific amount until something happens
+            private static float lastRepeatTime; //A variable that seems to be used for waiting a specific amount until something happens
             private static bool needToEnableHighlights; //When this variable is true, then a code will enable the highlight
-            private static bool OnOff; //A boolean to Disable/Enable the key combination .. as performed in the MiGameInput_MiUpdate
-            private static bool varloaded; //Is the 'mission' code loaded? Yes or No ..
+            private static bool repeatOn; //A boolean to Disable/Enable the key combination .. as performed in the MiGameInput_MiUpdate
+            private static bool missionLoaded; //Is the 'mission' code loaded? Yes or No ..
             private static readonly Texture2D diffTextureRay = new Texture2D(2, 2), diffTextureSoldier = new Texture2D(2, 2), diffTextureRoss = new Texture2D(2, 2); //Made once, then loaded again on each pass
 
             /// <summary>
@@ -47,11 +47,11 @@ namespace D3.Mission01
             internal static void MiGameInput_MiStart()
             {
                 needToEnableHighlights = configStartHighlights.Value;
-                varloaded = false;
+                missionLoaded = false;
 
-                OnOff = true;
+                repeatOn = true;
 
-                GetTime = Time.time; //It will return the elapsed time since when we can start to play the mission, based on this we know Ross ID, could be 0 or 1, for example
+                lastRepeatTime = Time.time; //It will return the elapsed time since when we can start to play the mission, based on this we know Ross ID, could be 0 or 1, for example
 
                 if (GameObject.Find("character_ross_ply") == null) return; //No Ross here, a menu for example
                 GameObject.Find("character_ross_ply").GetComponent<MiCharacter>().uiData.m_iSlotIndexMouse.value = 1; //Ross is the ID 1 ..
@@ -69,15 +69,15 @@ namespace D3.Mission01
                 if (Input.GetKeyDown(KeyCode.F11))
                 {
                     needToEnableHighlights = true;
-                    varloaded = false;
+                    missionLoaded = false;
 
-                    if (OnOff == true)
+                    if (repeatOn == true)
                     {
-                        OnOff = false;
+                        repeatOn = false;
                     }
                     else
                     {
-                        OnOff = true;
+                        repeatOn = true;
                     }
                 }
             }
@@ -94,33 +94,33 @@ namespace D3.Mission01
             /// 
             /// </summary>
             [HarmonyPostfix, HarmonyPatch(typeof(MiGameInput), "MiUpdate")]
-            public static void MiMainDirectionalLight_MiStart()
+            public static void MiGameInput_MiUpdate_Highlights()
             {
               
                 if (GameObject.Find("SceneSettings_Harbor") == null) return; //Not the Harbor level: nothing to change
-                MiMainDirectionalLight set_ShadowIntensity = GameObject.Find("MiMainDirectionalLight").GetComponent<MiMainDirectionalLight>();
-                SceneSettings  set_NightMode = GameObject.Find("SceneSettings_Harbor").GetComponent<SceneSettings>();
+                MiMainDirectionalLight directionalLight = GameObject.Find("MiMainDirectionalLight").GetComponent<MiMainDirectionalLight>();
+                SceneSettings sceneSettings = GameObject.Find("SceneSettings_Harbor").GetComponent<SceneSettings>();
 
-                if (varloaded == false)
+                if (missionLoaded == false)
                 {
-                    set_ShadowIntensity.m_fIntensityShadow = 0.1f;
-                    set_ShadowIntensity.setLightShadowMode();
+                    directionalLight.m_fIntensityShadow = 0.1f;
+                    directionalLight.setLightShadowMode();
 
-                    set_NightMode.m_bNight = true;
+                    sceneSettings.m_bNight = true;
 
-                    varloaded = true;
+                    missionLoaded = true;
                 }
 
 
                 //When the key activated this code
-                if(OnOff == true)
+                if(repeatOn == true)
                 {
                     if (needToEnableHighlights == false)
                     {
-                        if (Time.time - GetTime > 2) //it seems that it will never lasts more than 2 seconds ..
+                        if (Time.time - lastRepeatTime > 2) //it seems that it will never lasts more than 2 seconds ..
                         {
                             needToEnableHighlights = true;
-                            GetTime = Time.time;
+                            lastRepeatTime = Time.time;
                         }
                     }
                 }
@@ -147,18 +147,18 @@ namespace D3.Mission01
                     float scaleY = 0.5f;
                     //texture for the target
                     string pathDirRay = @"Desperados III_Data/Resources/Textures//ray.png";
-                    byte[] imagePixels = System.IO.File.ReadAllBytes(pathDirRay); //We can't directly use PNG as texture. Without these lines of codes was impossible to get the image in the game
-                    diffTextureRay.LoadImage(imagePixels);
+                    byte[] pngRay = System.IO.File.ReadAllBytes(pathDirRay); //We can't directly use PNG as texture. Without these lines of codes was impossible to get the image in the game
+                    diffTextureRay.LoadImage(pngRay);
 
                     //texture with the soldier for other random objects
                     string pathDirSoldier = @"Desperados III_Data/Resources/Textures//soldier.png";
-                    byte[] imagePixels2 = System.IO.File.ReadAllBytes(pathDirSoldier);
-                    diffTextureSoldier.LoadImage(imagePixels2);
+                    byte[] pngSoldier = System.IO.File.ReadAllBytes(pathDirSoldier);
+                    diffTextureSoldier.LoadImage(pngSoldier);
 
                     //texture for Ross
                     string pathDirRoss = @"Desperados III_Data/Resources/Textures//ross.png";
-                    byte[] imagePixels3 = System.IO.File.ReadAllBytes(pathDirRoss);
-                    diffTextureRoss.LoadImage(imagePixels3);
+                    byte[] pngRoss = System.IO.File.ReadAllBytes(pathDirRoss);
+                    diffTextureRoss.LoadImage(pngRoss);
 
 
                     //Set-up for models
