@@ -146,17 +146,17 @@ namespace D3.Mission01
                     float scaleX = 0.5f;
                     float scaleY = 0.5f;
                     //texture for the target
-                    string pathDirRay = @"Desperados III_Data/Resources/Textures//ray.png";
+                    string pathDirRay = @"Desperados III_Data/Resources/Textures/ray.png";
                     byte[] pngRay = System.IO.File.ReadAllBytes(pathDirRay); //We can't directly use PNG as texture. Without these lines of codes was impossible to get the image in the game
                     diffTextureRay.LoadImage(pngRay);
 
                     //texture with the soldier for other random objects
-                    string pathDirSoldier = @"Desperados III_Data/Resources/Textures//soldier.png";
+                    string pathDirSoldier = @"Desperados III_Data/Resources/Textures/soldier.png";
                     byte[] pngSoldier = System.IO.File.ReadAllBytes(pathDirSoldier);
                     diffTextureSoldier.LoadImage(pngSoldier);
 
                     //texture for Ross
-                    string pathDirRoss = @"Desperados III_Data/Resources/Textures//ross.png";
+                    string pathDirRoss = @"Desperados III_Data/Resources/Textures/ross.png";
                     byte[] pngRoss = System.IO.File.ReadAllBytes(pathDirRoss);
                     diffTextureRoss.LoadImage(pngRoss);
 
